@@ -11,11 +11,11 @@ namespace QuariTix.Pages.Auth
     using Microsoft.JSInterop;
     using QuariTix;
     using QuariTix.Layout;
-    using Meteryard.BusinessEntityModel.Auth;
+    using Prilaza.BusinessEntityModel.Auth;
     using Blazored.Toast.Services;
     using Blazored.LocalStorage;
     using QuariTix.Services;
-    using Meteryard.Configuration.Model;
+    using Prilaza.Configuration.Model;
     using QuariTix.Model;
 
     /// <summary>

@@ -21,6 +21,7 @@ namespace QuariTix.Pages.Auth
     /// </summary>
     [Layout(typeof(WebLayout))]
     [Route("/register")]
+    [Route("/login")]
     public class Register:ComponentBase
     {
         [Inject] protected ClientAppSetup _cientAppSetup { get; set; }
@@ -49,6 +50,8 @@ namespace QuariTix.Pages.Auth
             try
             {
 
+                // Each click starts a new request, so only what the box holds now is checked and sent.
+                register = new AppSignupRequest();
                 // The two checks are independent, so a value passing both fills both fields.
                 if (StringHandler.IsValidEmail(inputValue))
                 {
@@ -60,8 +63,6 @@ namespace QuariTix.Pages.Auth
                     register.Mobile = inputValue;
                 }
 
-                // Fields already set by an earlier attempt stay on the request, so this check and
-                // the posted body can include values from a previous input.
                 if (string.IsNullOrEmpty(register.Email) && string.IsNullOrEmpty(register.Mobile))
                 {
                     _toastService.ShowWarning("Please provide valid email or mobile.");

@@ -14,7 +14,7 @@ public partial class MainLayout
     private IBaseHttpService? _baseHttpService { get; set; }
     private AppAuthResponseModel authUser { get; set; }
 
-    protected override async void OnInitialized()
+    protected override async Task OnInitializedAsync()
     {
         // The user is read once when the layout starts. A null user or an empty access token
         // clears stored data and sends to login, an unverified status goes to code verification,
@@ -36,8 +36,7 @@ public partial class MainLayout
    
 
         await _javaScript.InvokeVoidAsync("AppInit");
-        // The method is async void, so re-render after the await to show the role menu and
-        // dropdown.
+        // Re-render after the awaits to show the role menu and dropdown.
         StateHasChanged();
     }
 

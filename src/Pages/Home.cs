@@ -20,7 +20,7 @@ namespace QuariTix.Pages
         [Inject] private IBaseHttpService _baseHttpService { get; set; }
         [Inject] private IToastService toastService { get; set; }
 
-        protected async override void OnInitialized()
+        protected async override Task OnInitializedAsync()
         {
             // A null result is treated as signed out and sends the user to login.
             AppAuthResponseModel? userAuthorizationModel = await this._baseHttpService.GetAuthUser();
@@ -37,8 +37,8 @@ namespace QuariTix.Pages
             else
             {
                 // Role matching ignores case, so "Buyer" and "BUYER" both reach the buyer
-                // dashboard; any other role, empty included, goes to profile update.
-                switch (userAuthorizationModel.UserType.ToLower())
+                // dashboard; any other role, empty or missing included, goes to profile update.
+                switch (userAuthorizationModel.UserType?.ToLower())
                 {
 
                     case "siteadmin":

@@ -37,7 +37,7 @@ public class AppTestContext : BunitContext
 
     public void Store(string payload) => JSInterop.Setup<string>("localStorage.getItem", UtilityEnum.AuthTokenKey).SetResult(payload);
 
-    public static string Payload(string status, string userType) =>
+    public static string Payload(string status, string? userType) =>
         new JObject { ["AccessToken"] = "tok-1", ["Status"] = status, ["UserType"] = userType, ["UserName"] = "9876543210", ["ImageIcon"] = "" }.ToString();
 
     public static Func<HttpRequestMessage, HttpResponseMessage> Ok(string payload) =>

@@ -1,5 +1,7 @@
 using Blazored.Toast;
 using Bunit;
+using Microsoft.AspNetCore.Components;
+using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using QuariTix.Pages.Auth;
 using Xunit;
@@ -10,10 +12,12 @@ public class AuthPagesTests : AppTestContext
 {
     [Theory]
     [InlineData("", "http://localhost/")]
+    [InlineData(null, "http://localhost/")]
     [InlineData("Buyer", "http://localhost/buyer/dashboard")]
-    public void Register_posts_a_valid_mobile_stores_the_payload_and_goes_to_the_roles_page(string userType, string expected)
+    public void Register_posts_a_valid_mobile_stores_the_payload_and_goes_to_the_roles_page(string? userType, string expected)
     {
         Reply = Ok(Payload("UnVerified", userType));
+        Services.GetRequiredService<NavigationManager>().NavigateTo("/login");
         var page = Render<Register>();
         page.Find("input").Change("9876543210");
         page.Find("button").Click();

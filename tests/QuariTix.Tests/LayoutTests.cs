@@ -1,6 +1,7 @@
 using Bunit;
 using Microsoft.AspNetCore.Components;
 using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json;
 using QuariTix.Layout;
 using QuariTix.Pages;
 using Xunit;
@@ -14,9 +15,10 @@ public class LayoutTests : AppTestContext
     [InlineData("UnVerified", "Buyer", "/verifyotp")]
     [InlineData("Verified", "Seller", "/seller/dashboard")]
     [InlineData("Verified", "", "/user/update")]
+    [InlineData("Verified", null, "/user/update")]
     public void Home_sends_each_stored_state_to_its_page(string? status, string? userType, string expected)
     {
-        if (status != null) Store(Payload(status, userType!));
+        if (status != null) Store(Payload(status, userType));
         Render<Home>().WaitForAssertion(() => Assert.Equal("http://localhost" + expected, Uri));
     }
 
@@ -32,6 +34,14 @@ public class LayoutTests : AppTestContext
         layout.FindAll("a.dropdown-item").Single(a => a.TextContent.Contains("Log Out")).Click();
         layout.WaitForAssertion(() => Assert.Equal("http://localhost/login", Uri));
         Assert.Single(JSInterop.Invocations["localStorage.clear"]);
+    }
+
+    [Fact]
+    public void Home_and_MainLayout_hand_an_unreadable_stored_payload_to_the_renderer()
+    {
+        Store("{");
+        Assert.Throws<JsonSerializationException>(() => Render<Home>());
+        Assert.Throws<JsonSerializationException>(() => Render<MainLayout>(p => p.Add(l => l.Body, "<p>body</p>")));
     }
 
     [Fact]

@@ -97,7 +97,7 @@ namespace QuariTix.Pages.Auth
                             await _localstorage.SetItemAsStringAsync(UtilityEnum.AuthTokenKey, response.ResponseData.ToString(), ct);
                             // Same role mapping as the home page, but an unknown role goes to the
                             // home route, which then sends it to profile update.
-                            switch (userAuthorizationModel.UserType.ToLower())
+                            switch (userAuthorizationModel.UserType?.ToLower())
                             {
                                 case "siteadmin":
                                     _navigationManager.NavigateTo("/siteadmin/dashboard");

@@ -18,7 +18,6 @@ namespace QuariTix.Pages
     public class Home : ComponentBase
     {
         [Inject] private IBaseHttpService _baseHttpService { get; set; }
-        [Inject] private IToastService toastService { get; set; }
 
         protected async override Task OnInitializedAsync()
         {

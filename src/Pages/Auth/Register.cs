@@ -121,13 +121,12 @@ namespace QuariTix.Pages.Auth
                     }
                     else
                     {
-                        var result = await apiResponse.Content.ReadAsStringAsync();
                         _toastService.ShowError("Unable to login.");
                     }
 
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 _toastService.ShowError("Unable to login.");
             }
